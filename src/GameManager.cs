@@ -51,7 +51,8 @@ public class GameManager : MonoBehaviour
 
     void LoadMenu()
     {
-        LayoutTransition(Scenes.Menu);
+        // The splash opens the menu itself.
+        LayoutTransition(Scenes.Splash);
     }
 
 

@@ -211,7 +211,7 @@ public class Monkey : MonoBehaviour
 	{
 		// Only the item chosen in SetTargetItem can be grabbed; any other contact is ignored.
 		if (item.Equals(target_item)) {
-			item.CatchItem();
+			item.CatchItem(false);
 			CharacterAI.Instance.CheckTarget(item);
 			item_caught = true;
 

@@ -200,6 +200,7 @@ public class PlaygroundController : BaseController
 			winner_interface.SetActive(true);
 
 			GEffects.ShowItem(winner_interface, time);
+			Balloons.Instance.Init();
 
 			// Sound and rate prompt wait until the win screen has fully appeared.
 			GEffects.ShowItem(winner_screen, time, delegate()
@@ -458,11 +459,16 @@ public class PlaygroundController : BaseController
 			GameObject.Destroy(item.gameObject);
 		}
 		items.Clear();
+
+		if (game_over) {
+			Balloons.Instance.Release();
+		}
 	}
 
 	public override void Process()
 	{
 		if (game_over) {
+			Balloons.Instance.Process();
 			return;
 		}
 
