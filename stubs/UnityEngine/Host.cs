@@ -46,9 +46,15 @@ namespace UnityEngine
         /// <summary>True once the game has called Application.Quit.</summary>
         public static bool QuitRequested { get { return quitRequested; } }
 
-        /// <summary>Empties the scene, the clock, the input, the prefs and the errors; seeds Random.</summary>
+        /// <summary>Destroys the scene, the clock, the input, the prefs and the errors; seeds Random.</summary>
         public static void Reset(int seed)
         {
+            // The old scene is unloaded: its objects are destroyed, so they compare equal to null.
+            foreach (GameObject o in objects)
+            {
+                o.destroyed = true;
+                o.components.ForEach(c => c.destroyed = true);
+            }
             objects.Clear();
             coroutines.Clear();
             invokes.Clear();

@@ -72,10 +72,12 @@ public class MenuTests : Play
         Tap("Sounds");
         Assert.Equal(0, PlayerPrefs.GetInt("sounds"));
         Assert.Equal("button_sounds_off", SpriteOf("Sounds"));
+        Tap("SettingsBack");
         Printed();
         Tap("Dog");
         Assert.DoesNotContain("sound:", Printed());
 
+        Tap("Settings");
         Tap("Music");
         Assert.Equal(0, PlayerPrefs.GetInt("music"));
         Assert.Equal("button_music_off", SpriteOf("Music"));
@@ -94,6 +96,7 @@ public class MenuTests : Play
         Assert.Equal("button_sounds_off", SpriteOf("Sounds"));
         Assert.Equal("button_music_off", SpriteOf("Music"));
         Assert.DoesNotContain("music: play", Printed());
+        Tap("SettingsBack");
         Tap("Dog");
         Assert.DoesNotContain("sound:", Printed());
     }

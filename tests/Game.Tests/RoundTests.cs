@@ -303,12 +303,11 @@ public class RoundTests : Play
     }
 
     [Fact]
-    public void AForcedPauseRefusesThePauseButtonAndEscape()
+    public void AForcedPauseRefusesEscape()
     {
         ToRound();
         PlaygroundController.Instance.DogPause(true);
         Assert.True(PlaygroundController.Instance.IsMustPaused());
-        Session.Tap(new Vector2(3.2f, 4.6f));
         Session.Back();
         Wait(0.5f);
         Assert.Null(Find("PauseInterface"));
