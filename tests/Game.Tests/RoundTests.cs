@@ -88,11 +88,11 @@ public class RoundTests : Play
         Assert.True(item.IsAccelerated());
         Assert.True(item.rigidbody2D.velocity.y < -10);
         Assert.Equal(item.GetPosition().x, CharacterAI.Instance.character.transform.position.x, 3);
-        Assert.Equal(item.hint_item == null, true);
+        Assert.True(item.hint_item == null);
     }
 
     [Fact]
-    public void ASlowPressOrAReleaseSpeedsTheItemUpOnce()
+    public void ASlowPressOrAReleaseAfterAShortMoveSpeedsTheItemUpOnce()
     {
         ToRound();
         Item held = NextItem(i => true);
@@ -101,7 +101,8 @@ public class RoundTests : Play
         Wait(1.5f);
 
         Item tapped = NextItem(i => true);
-        Session.Tap(tapped.GetPosition());
+        Session.Swipe(tapped.GetPosition(), tapped.GetPosition() + new Vector2(0.4f, -0.3f));
+        Assert.False(tapped.IsThrown());
         Assert.True(tapped.IsAccelerated());
         float speed = tapped.rigidbody2D.velocity.y;
         Session.Swipe(tapped.GetPosition(), tapped.GetPosition() + new Vector2(1.5f, 0));
