@@ -46,7 +46,7 @@ namespace UnityEngine
         /// <summary>True once the game has called Application.Quit.</summary>
         public static bool QuitRequested { get { return quitRequested; } }
 
-        /// <summary>Destroys the scene, the clock, the input, the prefs and the errors; seeds Random.</summary>
+        /// <summary>Destroys the scene; clears the clock, the input, the prefs and the errors; seeds Random.</summary>
         public static void Reset(int seed)
         {
             // The old scene is unloaded: its objects are destroyed, so they compare equal to null.
