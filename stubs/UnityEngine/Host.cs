@@ -91,7 +91,7 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<T> Live<T>() where T : Component
+        internal static List<T> Live<T>() where T : Component
         {
             return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
         }
@@ -204,7 +204,7 @@ namespace UnityEngine
         /// <summary>Trigger enter and stay for overlapping pairs where one is a trigger and one has a body.</summary>
         static void Triggers()
         {
-            List<Collider2D> colliders = Live<Collider2D>().ToList();
+            List<Collider2D> colliders = Live<Collider2D>();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
