@@ -103,7 +103,7 @@ public static class Scene
     static void BuildRateDialog()
     {
         RateMeDialog rate = Make("RateDialog", null, 0, 0).AddComponent<RateMeDialog>();
-        rate.package_name = "com.example.kidsacademy";
+        rate.package_name = "com.example.catchitems";
         rate.dialog = Touchable(Make("Dialog", rate.transform, 0, 0, -8, "rate_dialog"), 6, 4);
         Button(ButtonController.Button.RateNow, "RateNow", rate.dialog.transform, -1.2f, -1, -8.5f);
         Button(ButtonController.Button.RateLater, "RateLater", rate.dialog.transform, 1.2f, -1, -8.5f);

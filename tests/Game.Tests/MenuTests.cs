@@ -179,7 +179,7 @@ public class MenuTests : Play
         ToMenu();
         Tap("Settings");
         Tap("Rate");
-        Assert.Contains("url: market://details?id=com.example.kidsacademy", Printed());
+        Assert.Contains("url: market://details?id=com.example.catchitems", Printed());
         Assert.Equal(1, PlayerPrefs.GetInt("need_ask"));
     }
 

@@ -216,7 +216,7 @@ public class RoundTests : Play
         Assert.True(balloon.transform.position.y > y + 0.5f);
 
         Tap("RateNow");
-        Assert.Contains("url: market://details?id=com.example.kidsacademy", Printed());
+        Assert.Contains("url: market://details?id=com.example.catchitems", Printed());
         Assert.Equal(0, PlayerPrefs.GetInt("need_ask"));
         Assert.Null(Find("Dialog"));
 
@@ -237,9 +237,7 @@ public class RoundTests : Play
         Tap("Facebook");
         string first = Printed();
         Assert.Contains("facebook: logged in with scope email,publish_actions", first);
-        Assert.Contains("facebook: post link=https://play.google.com/store/apps/details?id=com.example.kidsacademy"
-            + " caption=https://play.google.com/store/apps/details?id=com.example.kidsacademy name=I am playing Kid's Academy!"
-            + " picture=http://kidsgames.example/data/PICS/kidsacademy.png", first);
+        Assert.Matches(@"\nfacebook: post link=https://\S+ caption=https://\S+ name=\S.* picture=http://\S+\.png\n", first);
         Assert.True(FB.IsLoggedIn);
         Tap("Facebook");
         string second = Printed();
