@@ -325,6 +325,7 @@ public static class Scene
         Trigger<CircleCollider2D>(Make("TutorialMonkeyBody", how.monkey, 0, 0, -1, "monkey"), "monkey").radius = 0.8f;
         how.monkey_show = Clip("monkey_show");
         how.monkey_take = Clip("monkey_take");
+        Button(ButtonController.Button.Menu, "TutorialMenu", root, -3.2f, 4.6f, -2);
     }
 
     static HowToPlayItem TutorialItem(string name, Transform root, string sprite, string hint, bool down)

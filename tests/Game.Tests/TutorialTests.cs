@@ -31,7 +31,7 @@ public class TutorialTests : Play
     }
 
     [Fact]
-    public void FromTheTrainingButtonTheDogItemComesBackAndAFlickThrowsTheItemAway()
+    public void FromTheTrainingButtonTheDogItemComesBackAFlickThrowsTheItemAwayAndTheMenuButtonLeadsOut()
     {
         ToMenu();
         Tap("Training");
@@ -50,6 +50,18 @@ public class TutorialTests : Play
         Wait(1);
         Assert.NotNull(Find("DogItem"));
         Assert.False(PlayerPrefs.HasKey("training"));
+
+        Printed();
+        Tap("TutorialMenu");
+        Assert.Equal(GameManager.Scenes.Menu, GameManager.Instance.gSceneName);
+        Assert.Contains("music: play menu_music\nanalytics: screen Menu", Printed());
+        Wait(0.5f);
+        Tap("Training");
+        Wait(0.5f);
+        Assert.Equal(GameManager.Scenes.HowToPlay, GameManager.Instance.gSceneName);
+        Assert.Equal(Vector3.zero, Find("DogItem").transform.position);
+        Assert.Null(Find("MonkeyItem"));
+        Assert.Null(Find("TutorialMonkeyBody"));
     }
 
     [Fact]
