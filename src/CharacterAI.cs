@@ -112,8 +112,9 @@ public class CharacterAI : MonoBehaviour
 		if (accelerated_target == item)
 		{
 			accelerated_target = null;
+			// With no current target the character stays where it is until Process finds one.
+			if (target == null) return;
 			Vector3 position = character.transform.position;
-			// Assumes target is set whenever accelerated_target was set.
 			target_position = target.GetPosition().x;
 			position.x = target_position;
 			character.transform.position = position;

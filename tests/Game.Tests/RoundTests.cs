@@ -67,6 +67,19 @@ public class RoundTests : Play
         Wait(0.1f);
         Assert.True(item == null);
         Assert.DoesNotContain(item, PlaygroundController.Instance.GetItems());
+
+        // One that missed the basket, tapped once the character has nothing left to go for.
+        NextItem(i => PlaygroundController.Instance.GetItems().Count >= 2);
+        Item missed = PlaygroundController.Instance.GetItems().OrderBy(i => i.GetPosition().y).Last();
+        missed.SetPosition(new Vector2(-3.5f, -4.3f));
+        foreach (Item other in PlaygroundController.Instance.GetItems().Where(i => i != missed).ToList())
+        {
+            other.SetPosition(new Vector2(3.5f, -5.3f));
+        }
+        Host.Step();
+        Session.Tap(missed.GetPosition());
+        Wait(0.5f);
+        Assert.True(missed == null);
     }
 
     [Fact]
