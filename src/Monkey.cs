@@ -202,7 +202,10 @@ public class Monkey : MonoBehaviour
 			busy = false;
 			gameObject.SetActive(false);
 			ChangeOrientation();
-			target_item.RemoveSelf();
+			// An item the swing missed keeps falling.
+			if (item_caught) {
+				target_item.RemoveSelf();
+			}
 		};
 		GEffects.Rotate(gameObject, 2, left_side ? 120 : -120, 0, null, cb);
 	}

@@ -178,6 +178,20 @@ public class RoundTests : Play
         Assert.True(item == null);
         Assert.False(Monkey.Instance.gameObject.activeSelf);
         Assert.True(ItemsController.Instance.CheckCaughtItem(item.GetSprite()));
+
+        // An item lifted out of the swing's reach is missed and keeps falling.
+        Item missed = NextItem(Wanted);
+        while (!Monkey.Instance.IsBusy())
+        {
+            Host.Step();
+        }
+        missed.SetPosition(new Vector2(missed.GetPosition().x, 4.8f));
+        while (Monkey.Instance.IsBusy())
+        {
+            Host.Step();
+        }
+        Assert.False(missed == null);
+        Assert.False(missed.IsCaught());
     }
 
     [Fact]
