@@ -59,6 +59,7 @@ public class Item : InputBase {
    public void RemoveSelf(bool explode = false){
       if (!destroyed){
          destroyed = true;
+         InputManager.Instance.RemoveFocus(this);
 
          if (explode){
             explosion = Instantiate(explosion_prefab) as GameObject;

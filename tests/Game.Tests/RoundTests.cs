@@ -121,6 +121,12 @@ public class RoundTests : Play
         Session.Swipe(tapped.GetPosition(), tapped.GetPosition() + new Vector2(1.5f, 0));
         Assert.False(tapped.IsThrown());
         Assert.True(tapped.rigidbody2D.velocity.y <= speed);
+
+        // Caught while the finger is still down: it leaves the focus, and the next swipe works.
+        Wait(1.5f);
+        Session.Hold(NextItem(Wanted).GetPosition(), 2);
+        Assert.False(InputManager.Instance.HasFocusedObjects());
+        SwipeDown(NextItem(i => true));
     }
 
     [Fact]
