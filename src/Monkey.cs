@@ -29,8 +29,6 @@ public class Monkey : MonoBehaviour
 		Instance = this;
 	}
 
-	// Methods
-
 	public void Init()
 	{
 		busy = false;

@@ -57,8 +57,6 @@ public class PlaygroundController : BaseController
 		Instance = this;
 	}
 
-	// Methods
-
 	public override void Init()
 	{
 		items = new List<Item>();

@@ -38,8 +38,6 @@ public class SettingsController: MonoBehaviour
 		Instance = this;
 	}
 	
-	// Methods
-
 	public void Init()
 	{
 		settings_1_enabled = false;

@@ -21,8 +21,6 @@ public class SplashController : BaseController
 		GameManager.Instance.LayoutTransition(GameManager.Scenes.Menu);
 	}
 
-	// Methods
-
 	public override void Init()
 	{
 		StartCoroutine(NextScene());

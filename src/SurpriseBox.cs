@@ -16,8 +16,6 @@ public class SurpriseBox : MonoBehaviour
 		Instance = this;
 	}
 
-	// Methods
-
 	public void Init()
 	{
 		anim.SetBool("Hit", false);
