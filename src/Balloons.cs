@@ -8,7 +8,7 @@ public class Balloons : MonoBehaviour
 {
     public static Balloons Instance = null;
     public GameObject balloon_prefab = null;
-    public new Sprite[] sprites = null;
+    public Sprite[] sprites = null;
     private GameObject[] balloons = null;
     private float[] speed = null;
     private float[] phases = null;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Dog : InputBase
 {
-    public new AudioClip[] barking;
+    public AudioClip[] barking;
 
 
     public override bool OnTouchDown(Vector2 point)
