@@ -61,12 +61,11 @@ public class GameManager : MonoBehaviour
     //рандомный enum
     public static T GetRandomEnum<T>()
     {
-        Array A = Enum.GetValues(typeof(T));
+        Array values = Enum.GetValues(typeof(T));
         // The int overload of Random.Range excludes the upper bound, so the index is 0..Length-1.
         // For Scenes this can return None, which has no layout. An enum with no values makes
         // GetValue(0) throw.
-        T V = (T)A.GetValue(UnityEngine.Random.Range(0, A.Length));
-        return V;
+        return (T)values.GetValue(UnityEngine.Random.Range(0, values.Length));
     }
 
 
@@ -158,8 +157,7 @@ public class GameManager : MonoBehaviour
     {
         foreach (KeyValuePair<Scenes, SceneReference> p in tLayouts)
         {
-            SceneReference layout = (p.Value);
-            layout.reference.SetActive(false);
+            p.Value.reference.SetActive(false);
         }
 
         fadeScreen.SetActive(true);
@@ -328,10 +326,9 @@ public class GameManager : MonoBehaviour
 
 
         // если не первый запуск
-        Scenes to_Current = gSceneName;
-        if (to_Current != Scenes.None)
+        if (gSceneName != Scenes.None)
         {
-            SceneReference _layout = tLayouts[to_Current];
+            SceneReference _layout = tLayouts[gSceneName];
 
             // The old layout is released only once the overlay fully covers it. Input focus,
             // transitions and audio are reset between layouts, then the new layout starts.

@@ -141,8 +141,7 @@ public class Item : InputBase {
    }
 
    public Vector2 GetPosition(){
-      Vector2 pos = transform.position;
-      return pos;
+      return transform.position;
    }
 
    public void SetPosition(Vector2 position){
@@ -211,7 +210,7 @@ public class Item : InputBase {
                DisableFalling();
                caught = true;
 
-               Callback callback = new Callback(() => { RemoveSelf(explode:true); });
+               Callback callback = () => { RemoveSelf(explode:true); };
                GEffects.Move(gameObject, 0.3f, 0, 3, 0.2f, null, callback);
             }
             RemoveHint();

@@ -150,9 +150,8 @@ public class Monkey : MonoBehaviour
 		AudioController.PlaySound(monkey_show);
 
 		// Rotate
-		Callback cb = callback;
 		// A 120 degree swing over 2 seconds; left-facing swings positive, right-facing negative.
-		GEffects.Rotate(gameObject, 2, left_side ? 120 : -120, 0, null, cb);
+		GEffects.Rotate(gameObject, 2, left_side ? 120 : -120, 0, null, callback);
 	}
 
 	public void SetTargetItem(Item item)
@@ -223,7 +222,7 @@ public class Monkey : MonoBehaviour
 			item.transform.parent = gameObject.transform;
 			item.DisableFalling();
 
-			Vector3 position = (monkey.transform.position - new Vector3(left_side ? -0.3f : 0.3f, 0, 1));
+			Vector3 position = monkey.transform.position - new Vector3(left_side ? -0.3f : 0.3f, 0, 1);
 			item.transform.position = position;
 
 			Vector3 scale = new Vector3(1, 1, 1);

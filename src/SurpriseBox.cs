@@ -28,8 +28,7 @@ public class SurpriseBox : MonoBehaviour
 		const float pos_z = 0;
 		// Anchored to the edge on its own side; EnableBox then offsets it further out.
 		float pos_x = left_side ? GetScreen.left : GetScreen.right;
-		float pos_h = pos_y;
-		box.transform.position = new Vector3(pos_x, pos_h, pos_z);
+		box.transform.position = new Vector3(pos_x, pos_y, pos_z);
 	}
 
 	public void SetSide(bool left)
