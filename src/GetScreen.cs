@@ -7,7 +7,7 @@ public static class GetScreen
     {
         get
         {
-            return Camera.main.ScreenToWorldPoint(new Vector3(0f, 0f, 0f)).x;
+            return Camera.main.ScreenToWorldPoint(Vector3.zero).x;
         }
     }
     public static float right
@@ -21,7 +21,7 @@ public static class GetScreen
     {
         get
         {
-            return Camera.main.ScreenToWorldPoint(new Vector3(0f, 0f, 0f)).y;
+            return Camera.main.ScreenToWorldPoint(Vector3.zero).y;
         }
     }
     public static float top

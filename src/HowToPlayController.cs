@@ -139,7 +139,7 @@ public class HowToPlayController : BaseController
             Vector3 pos = monkey.transform.position - new Vector3(0, height);
             item.transform.position = pos;
 
-            Vector3 scale = new Vector3(1, 1, 1);
+            Vector3 scale = Vector3.one;
 
             if (monkey_left_side)
             {

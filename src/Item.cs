@@ -353,7 +353,7 @@ public class Item : InputBase {
          if (right)
             position.y   -= 0.5f;
 
-			hint_item.transform.rotation 	= Quaternion.Euler( new Vector3(0, 0, 0) );
+			hint_item.transform.rotation 	= Quaternion.identity;
 
          position.z						= -1;
          hint_item.transform.position	= position;

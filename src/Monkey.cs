@@ -225,7 +225,7 @@ public class Monkey : MonoBehaviour
 			Vector3 position = monkey.transform.position - new Vector3(left_side ? -0.3f : 0.3f, 0, 1);
 			item.transform.position = position;
 
-			Vector3 scale = new Vector3(1, 1, 1);
+			Vector3 scale = Vector3.one;
 			if (left_side) {
 				scale.x = -1;
 				// Mirroring X flips rotation direction, so the angle is mirrored to keep the

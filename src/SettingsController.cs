@@ -51,8 +51,8 @@ public class SettingsController: MonoBehaviour
 		ItemsController.ItemType type_item = ItemsController.ItemType.Rand;
 		if (PlayerPrefs.HasKey("ItemType")) {
 			int int_item_type = PlayerPrefs.GetInt("ItemType");
-			// Stored values above 9 are ignored and the setting falls back to Rand.
-			if (int_item_type <= 9) {
+			// Stored values above Rand are ignored and the setting falls back to Rand.
+			if (int_item_type <= (int)ItemsController.ItemType.Rand) {
 				type_item = (ItemsController.ItemType)int_item_type;
 			}
 		}
