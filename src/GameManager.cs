@@ -106,7 +106,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    void AddLauyout(Scenes scene, BaseController layout)
+    void AddLayout(Scenes scene, BaseController layout)
     {
         // Dictionary.Add throws on a repeated scene, so each scene is registered once. The
         // controller's Instance must already be set, which holds because this runs from Start,
@@ -124,10 +124,10 @@ public class GameManager : MonoBehaviour
 
         tLayouts = new Dictionary<Scenes, SceneReference>();
 
-        AddLauyout(Scenes.Menu, MenuController.Instance);
-        AddLauyout(Scenes.Playground, PlaygroundController.Instance);
-        AddLauyout(Scenes.Splash, SplashController.Instance);
-        AddLauyout(Scenes.HowToPlay, HowToPlayController.Instance);
+        AddLayout(Scenes.Menu, MenuController.Instance);
+        AddLayout(Scenes.Playground, PlaygroundController.Instance);
+        AddLayout(Scenes.Splash, SplashController.Instance);
+        AddLayout(Scenes.HowToPlay, HowToPlayController.Instance);
 
 
         // Every layout starts inactive, so only the one chosen by LayoutTransition becomes

@@ -107,13 +107,13 @@ public class ItemsController : MonoBehaviour {
       // of Random.Range is exclusive.
       items_left	= Random.Range(1, 4);
 
-      int count2		= curr_sprites.Count;
+      int targets_count	= curr_sprites.Count;
       for (int i = 0; i < target_items.Length; i++){
          target_items[i].Init();
-         target_items[i].EnableItem(i < count2);
+         target_items[i].EnableItem(i < targets_count);
       }
 
-      for (int i = 0; i < count2; i++)
+      for (int i = 0; i < targets_count; i++)
          target_items[i].SetSprite(curr_sprites[i]);
 
       SetupHelpers();
