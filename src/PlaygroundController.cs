@@ -11,10 +11,6 @@ public class PlaygroundController : BaseController
 
 	[HideInInspector]
 	public int defaultLayer;
-	/// <summary>
-	/// Pause has three independent sources (menu, monkey, dog); the game is stopped while any is
-	/// set.
-	/// </summary>
 	private float[] cells;
 	private bool[] free_cells;
 	private List<Item> items;
@@ -22,6 +18,10 @@ public class PlaygroundController : BaseController
 	public float min_item_time = 1;
 	public float max_item_time = 3;
 
+	/// <summary>
+	/// Pause has three independent sources (menu, monkey, dog); the game is stopped while any is
+	/// set.
+	/// </summary>
 	private bool pause;
 	private bool monkey_pause = false;
 	private bool dog_pause = false;
